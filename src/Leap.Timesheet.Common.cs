@@ -1184,7 +1184,7 @@ EndpointType selectedEndpointType)
                 {
                     try
                     {
-                        OnStart();
+                        OnStart(null);
                     }
                     catch (Exception exp)
                     {
@@ -1244,7 +1244,7 @@ EndpointType selectedEndpointType)
             }
         }
 
-        private void OnStart()
+        protected override void OnStart(string[] args)
         {
             CleanUp();
 
@@ -1278,7 +1278,7 @@ EndpointType selectedEndpointType)
             }
         }
 
-        private new void OnStop()
+        protected override void OnStop()
         {
             try
             {
