@@ -464,6 +464,11 @@ EndpointType selectedEndpointType)
 
         public static bool ChangeLogFileName(string AppenderName, string NewFilename)
         {
+            if (!IsConfigured)
+            {
+                return false;
+            }
+
             ILoggerRepository rep = LogManager.GetRepository();
 
             foreach (IAppender appender in rep.GetAppenders())
