@@ -13,9 +13,55 @@ namespace Leap.Timesheet.Common.Tests
         }
 
         [Fact]
+        public void StartupPathIsTheRunningProgramsFolder()
+        {
+            Assert.Equal(RunningProgramFolder, GeneralUtilities.StartupPath);
+        }
+
+        [Fact]
         public void DataDirectoryIsTheRunningProgramsFolder()
         {
             Assert.Equal(RunningProgramFolder, GeneralUtilities.DataDirectory);
         }
+
+        [Fact]
+        public void GetBackupPathCreatesTheNextNumberedFolder()
+        {
+            string root = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
+
+            Assert.Equal(root + "\\Backup001", GeneralUtilities.GetBackupPath(root));
+            Assert.Equal(root + "\\Backup002", GeneralUtilities.GetBackupPath(root));
+            Assert.True(Directory.Exists(Path.Combine(root, "Backup002")));
+        }
+
+        [Fact]
+        public void GetErrorFilePathSkipsAFileThatExists()
+        {
+            string first = GeneralUtilities.GetErrorFilePath();
+            File.WriteAllText(first, "<Error />");
+            try
+            {
+                string second = GeneralUtilities.GetErrorFilePath();
+
+                Assert.NotEqual(first, second);
+                Assert.EndsWith(".xml", second);
+                Assert.False(File.Exists(second));
+            }
+            finally
+            {
+                File.Delete(first);
+            }
+        }
+
+#pragma warning disable 618
+        [Fact]
+        public void UserFileLiesInTheApplicationDataDirectory()
+        {
+            GeneralUtilities.CreateDirectory(GeneralUtilities.ApplicationDataDirectory);
+
+            Assert.True(Directory.Exists(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "LEAP_Timesheet")));
+            Assert.Equal(GeneralUtilities.ApplicationDataDirectory + "\\user.txt", GeneralUtilities.UserFilePath);
+        }
+#pragma warning restore 618
     }
 }
