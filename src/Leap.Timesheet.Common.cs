@@ -464,6 +464,8 @@ EndpointType selectedEndpointType)
 
         public static bool ChangeLogFileName(string AppenderName, string NewFilename)
         {
+            // Reading IsConfigured configures log4net on first use, as every logging member does,
+            // so the appender exists even when the log file is switched before anything is logged.
             if (!IsConfigured)
             {
                 return false;

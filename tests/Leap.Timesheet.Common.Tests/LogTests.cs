@@ -14,11 +14,20 @@ namespace Leap.Timesheet.Common.Tests
             get { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "LEAP_Timesheet"); }
         }
 
+        private static string TodaysDebugLog
+        {
+            get { return Path.Combine(DebugFolder, "Debug_log_" + DateTime.Now.ToString("ddMMyyyy") + ".txt"); }
+        }
+
+        private static FileAppender LogFileAppender
+        {
+            get { return (FileAppender)LogManager.GetRepository().GetAppenders().Single(a => a.Name == "LogFileAppender"); }
+        }
+
         // The file that the configured LogFileAppender writes now.
         private static string LogFileText()
         {
-            FileAppender appender = (FileAppender)LogManager.GetRepository().GetAppenders().Single(a => a.Name == "LogFileAppender");
-            using (FileStream stream = new FileStream(appender.File, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+            using (FileStream stream = new FileStream(LogFileAppender.File, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
             {
                 return new StreamReader(stream).ReadToEnd();
             }
@@ -60,8 +69,7 @@ namespace Leap.Timesheet.Common.Tests
 
             LogHelper.LogWarning(message);
 
-            string debugLog = Path.Combine(DebugFolder, "Debug_log_" + DateTime.Now.ToString("ddMMyyyy") + ".txt");
-            Assert.Contains(message, File.ReadAllText(debugLog));
+            Assert.Contains(message, File.ReadAllText(TodaysDebugLog));
         }
 
         [Fact]
@@ -87,7 +95,7 @@ namespace Leap.Timesheet.Common.Tests
             LogHelper.Write(path, tempPath, "<Log><LogItem>kept</LogItem></Log>");
 
             Assert.Equal("<LogItem>kept</LogItem>" + Environment.NewLine, LogFileText());
-            Assert.Equal(path, ((FileAppender)LogManager.GetRepository().GetAppenders().Single(a => a.Name == "LogFileAppender")).File);
+            Assert.Equal(path, LogFileAppender.File);
             Assert.False(File.Exists(tempPath));
         }
 
@@ -99,8 +107,7 @@ namespace Leap.Timesheet.Common.Tests
 
             FileLogger.LogDebug(message);
 
-            string debugLog = Path.Combine(DebugFolder, "Debug_log_" + DateTime.Now.ToString("ddMMyyyy") + ".txt");
-            Assert.EndsWith(" - " + message + Environment.NewLine, File.ReadAllText(debugLog));
+            Assert.EndsWith(" - " + message + Environment.NewLine, File.ReadAllText(TodaysDebugLog));
         }
 
         [Fact]
