@@ -88,9 +88,9 @@ namespace Leap.Timesheet.Common
                     dayOffset = 0;
                     break;
             }
-            // The offsets mirror GetWeekStart and land on Sunday, but the result keeps the input's
-            // time of day: a Wednesday at 15:30 becomes Sunday at 15:30.
-            return day.AddDays(dayOffset);
+            // The offsets mirror GetWeekStart and land on Sunday, and the week ends at 23:59:59 on
+            // that day: a Wednesday at 15:30 becomes Sunday at 23:59:59.
+            return GetDayEnd(day.AddDays(dayOffset));
         }
 
         public static DateTime GetMonthStart(DateTime day)

@@ -13,8 +13,8 @@ namespace Leap.Timesheet.Common.Tests
         {
             Assert.Equal(new DateTime(2024, 1, 15), DateUtilities.GetWeekStart(Wednesday));
             Assert.Equal(new DateTime(2024, 1, 15), DateUtilities.GetWeekStart(Sunday));
-            Assert.Equal(new DateTime(2024, 1, 21, 15, 30, 0), DateUtilities.GetWeekEnd(Wednesday));
-            Assert.Equal(Sunday, DateUtilities.GetWeekEnd(Sunday));
+            Assert.Equal(new DateTime(2024, 1, 21, 23, 59, 59), DateUtilities.GetWeekEnd(Wednesday));
+            Assert.Equal(new DateTime(2024, 1, 21, 23, 59, 59), DateUtilities.GetWeekEnd(Sunday));
         }
 
         [Fact]
