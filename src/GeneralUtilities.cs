@@ -21,7 +21,7 @@ namespace Leap.Timesheet.Common
             
             List<int[]> result = new List<int[]>();
             
-            int noOfChunks = (array.Length / MAX_LENGTH) + 1;
+            int noOfChunks = (array.Length + MAX_LENGTH - 1) / MAX_LENGTH;
             for (int i = 0; i < noOfChunks; i++)
             {   
                 int chunkLength;

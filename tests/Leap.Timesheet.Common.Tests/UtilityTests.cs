@@ -110,6 +110,8 @@ namespace Leap.Timesheet.Common.Tests
 
             Assert.Equal(new[] { 250, 250, 100 }, chunks.ConvertAll(c => c.Length));
             Assert.Equal(500, chunks[2][0]);
+            Assert.Equal(new[] { 250, 250 }, GeneralUtilities.SplitArray(new int[500]).ConvertAll(c => c.Length));
+            Assert.Empty(GeneralUtilities.SplitArray(new int[0]));
             Assert.Equal("1,2,3", GeneralUtilities.ToCommaDelimitedString(new[] { 1, 2, 3 }));
             Assert.Equal(string.Empty, GeneralUtilities.ToCommaDelimitedString(new int[0]));
         }
