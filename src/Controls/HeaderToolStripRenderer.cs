@@ -113,9 +113,8 @@ namespace Leap.Timesheet.Common.Controls
 
                 using (pen = new Pen(Color.SteelBlue))
                 {
-                    // Drawn at Height + 1, one row below the item's bottom edge, across the full
-                    // width.
-                    e.Graphics.DrawLine(pen, x, y2 + 1, x2, y2 + 1);
+                    // Drawn on the item's bottom row, Height - 1, across the full width.
+                    e.Graphics.DrawLine(pen, x, y2 - 1, x2, y2 - 1);
                 }
 
             }

@@ -29,7 +29,7 @@ namespace Leap.Timesheet.Common.Tests
 
         private static Bitmap PaintButton(ToolStrip strip, ToolStripItem button)
         {
-            Bitmap bitmap = new Bitmap(button.Width, button.Height + 2);
+            Bitmap bitmap = new Bitmap(button.Width, button.Height);
             using (Graphics g = Graphics.FromImage(bitmap))
             {
                 strip.Renderer.DrawButtonBackground(new ToolStripItemRenderEventArgs(g, button));
@@ -72,7 +72,7 @@ namespace Leap.Timesheet.Common.Tests
             AssertColor(SystemColors.ControlLightLight, pressed.GetPixel(checkedButton.Width / 2, 1), 8);
             AssertColor(Color.FromArgb(235, 233, 227), pressed.GetPixel(checkedButton.Width / 2, checkedButton.Height - 2), 8);
             AssertColor(Color.FromArgb(102, 102, 102), plain.GetPixel(0, plainButton.Height / 2), 0);
-            AssertColor(Color.SteelBlue, plain.GetPixel(middle, plainButton.Height + 1), 0);
+            AssertColor(Color.SteelBlue, plain.GetPixel(middle, plainButton.Height - 1), 0);
         }
 
         [Fact]
