@@ -347,6 +347,7 @@ namespace Leap.Timesheet.Common
                     @"htmlfile\shell\open\command";
             Microsoft.Win32.RegistryKey userChoiceKey = Microsoft.Win32.Registry.ClassesRoot.OpenSubKey(urlAssociationKey, false);
             string path = (string)userChoiceKey.GetValue(null, null);
+            userChoiceKey.Close();
 
             //Actual browser path to be repoted is without quotes (")
             return path.Split('\"')[1];

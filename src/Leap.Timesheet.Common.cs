@@ -1631,8 +1631,15 @@ EndpointType selectedEndpointType)
             XmlSerializer ser = new XmlSerializer(typeof(T));
 
             FileStream s = new FileStream(@path, FileMode.Open);
-            T obj = (T)ser.Deserialize(s);
-            s.Close();
+            T obj;
+            try
+            {
+                obj = (T)ser.Deserialize(s);
+            }
+            finally
+            {
+                s.Close();
+            }
 
             return obj;
 
@@ -1658,9 +1665,14 @@ EndpointType selectedEndpointType)
             XmlSerializerNamespaces nameSpace = new XmlSerializerNamespaces();
             nameSpace.Add(string.Empty, string.Empty);
 
-            ser.Serialize(s, config, nameSpace);
-
-            s.Close();
+            try
+            {
+                ser.Serialize(s, config, nameSpace);
+            }
+            finally
+            {
+                s.Close();
+            }
         }
 
         /// <summary>

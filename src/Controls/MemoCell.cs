@@ -110,10 +110,12 @@ namespace Leap.Timesheet.Common.Controls
 
             // use appropriate function if you are measuring strings 
             int charactersFitted, linesFilled;
+            StringFormat format = new StringFormat(StringFormatFlags.MeasureTrailingSpaces);
             Size viewableTextSize =
-                g.MeasureString(value, font, maxArea, new StringFormat(
-                StringFormatFlags.MeasureTrailingSpaces), out charactersFitted,
+                g.MeasureString(value, font, maxArea, format, out charactersFitted,
                 out linesFilled).ToSize();
+            format.Dispose();
+            g.Dispose();
 
             // MeasureString ignores a blank last line,
             // adjust the results explicit to equal user expectations
