@@ -82,9 +82,9 @@ namespace Leap.Timesheet.Common
             MemoryStream ms = new MemoryStream();
             CryptoStream cs = new CryptoStream(ms, trans, CryptoStreamMode.Write);
 
-            ASCIIEncoding ae = new ASCIIEncoding();
+            UTF8Encoding ae = new UTF8Encoding();
             byte[] buffer = ae.GetBytes(num);
-            cs.Write(buffer, 0, num.Length);
+            cs.Write(buffer, 0, buffer.Length);
             cs.Close();
 
             return Convert.ToBase64String(ms.ToArray());
@@ -105,7 +105,7 @@ namespace Leap.Timesheet.Common
             CryptoStream cs = new CryptoStream(ms, ct, CryptoStreamMode.Write);
             cs.Write(Convert.FromBase64String(number), 0, Convert.FromBase64String(number).Length);
             cs.Close();
-            ASCIIEncoding encoding = new ASCIIEncoding();
+            UTF8Encoding encoding = new UTF8Encoding();
             return encoding.GetString(ms.ToArray());
         }
 
