@@ -1192,6 +1192,10 @@ EndpointType selectedEndpointType)
                     try
                     {
                         OnStart(null);
+                        if (!_isStarted)
+                        {
+                            throw new InvalidOperationException("Failed to start the service: " + _serviceInfo.ServiceName);
+                        }
                     }
                     catch (Exception exp)
                     {
