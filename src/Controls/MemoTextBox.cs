@@ -375,9 +375,9 @@ namespace Leap.Timesheet.Common.Controls
         // Get the line height for the current font.
         int GetLineHeight()
         {
-            Point p1 = GetPosFromCharIndex(0);
+            Point p1 = GetPositionFromCharIndex(0);
             int heightLine0 = p1.Y;
-            Point p2 = GetPosFromCharIndex(GetFirstCharIndexFromLine(1));
+            Point p2 = GetPositionFromCharIndex(GetFirstCharIndexFromLine(1));
             int heightLine1 = p2.Y;
 
             int lineHeight = heightLine1 - heightLine0;

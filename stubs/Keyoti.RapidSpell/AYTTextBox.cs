@@ -1,9 +1,7 @@
 /*
  * Stand-in for Keyoti RapidSpell's AYTTextBox, the as-you-type spell-check text box that
- * MemoTextBox derives from. It is a plain multi-line TextBox with the one member MemoTextBox calls
- * beyond TextBox; no spell checking is rebuilt.
+ * MemoTextBox derives from. It is a plain multi-line TextBox; no spell checking is rebuilt.
  */
-using System.Drawing;
 using System.Windows.Forms;
 
 namespace Keyoti.RapidSpell
@@ -13,14 +11,6 @@ namespace Keyoti.RapidSpell
         public AYTTextBox()
         {
             Multiline = true;
-        }
-
-        /// <summary>
-        /// Position of the character at index, as the text box itself gives it.
-        /// </summary>
-        public Point GetPosFromCharIndex(int index)
-        {
-            return GetPositionFromCharIndex(index);
         }
     }
 }
