@@ -97,9 +97,8 @@ namespace Leap.Timesheet.Common
         {
             int year = day.Year;
             int month = day.Month;
-            int dayOffset = 1;
             // Midnight on day 1 of the input's month; the input's time of day is dropped.
-            return new DateTime(year, month, dayOffset);
+            return new DateTime(year, month, 1);
         }
 
         public static DateTime GetMonthEnd(DateTime day)
@@ -120,9 +119,8 @@ namespace Leap.Timesheet.Common
 
         public static DateTime GetDayEnd(DateTime day)
         {
-            DateTime nextDay = day.Date;
             // Starting from midnight means any input time gives 23:59:59 on the same calendar day.
-            return nextDay.AddHours(23).AddMinutes(59).AddSeconds(59);
+            return day.Date.AddHours(23).AddMinutes(59).AddSeconds(59);
         }
 
         public static string GetRelativeTimeDescription(DateTime then)
